@@ -1,0 +1,11 @@
+namespace IntegraLibrary.Models;
+
+/// <summary>
+/// Values are the character codes of '1', '0' and '/'.
+/// </summary>
+public enum LeakStatus
+{
+    Leak = 49,
+    NoLeak = 48,
+    TestNotRun = 47
+}
