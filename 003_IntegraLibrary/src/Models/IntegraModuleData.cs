@@ -20,7 +20,7 @@ public class IntegraModuleData : INotifyPropertyChanged
     /// <summary>
     /// With no device: not connected, Rssi 0, empty name.
     /// </summary>
-    public bool IsConnected => Device?.State == DeviceState.Connected;
+    public bool IsConnected => Device?.State == Plugin.BLE.Abstractions.DeviceState.Connected;
     public int Rssi => Device?.Rssi ?? 0; 
     public string Name => Device?.Name ?? string.Empty;
 

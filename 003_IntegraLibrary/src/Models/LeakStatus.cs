@@ -5,6 +5,7 @@ namespace IntegraLibrary.Models;
 /// </summary>
 public enum LeakStatus
 {
+    Unknown = 0,
     Leak = 49,
     NoLeak = 48,
     TestNotRun = 47

@@ -1,0 +1,45 @@
+namespace IntegraLibrary.Models;
+
+/// <summary>
+/// One log block characteristic: a run of entries, each a date-time (see TimeDateByteStruct)
+/// followed by one percentage byte. A trailing part entry is ignored.
+/// </summary>
+public class LogBlock
+{
+    public LogBlock(byte[] data)
+    {
+        data ??= [];
+        var items = new List<LogEntry>();
+        for (int i = 0; i + LogEntry.Length <= data.Length; i += LogEntry.Length)
+        {
+            items.Add(new LogEntry(data[i..(i + LogEntry.Length)]));
+        }
+
+        LogEntryItems = items;
+    }
+
+    public IReadOnlyList<LogEntry> LogEntryItems { get; }
+
+    public override string ToString() => string.Join("; ", LogEntryItems);
+}
+
+/// <summary>
+/// One log point as the cylinder recorded it.
+/// </summary>
+public class LogEntry
+{
+    public const int Length = TimeDateByteStruct.Length + 1;
+
+    public LogEntry(byte[] data)
+    {
+        // An unset date (Month or Day 0) leaves the cylinder time null.
+        LogDateCylinderTime = new TimeDateByteStruct(data).ToDateTime();
+        Percentage = data[TimeDateByteStruct.Length];
+    }
+
+    public DateTime? LogDateCylinderTime { get; }
+
+    public int Percentage { get; }
+
+    public override string ToString() => $"{LogDateCylinderTime:yyyy-MM-dd HH:mm:ss} {Percentage}%";
+}

@@ -1,0 +1,71 @@
+// Runs the IntegraLibrary jobs: advertised-name parsing, remaining time (ECO and STD), device-state
+// and firmware decoding, the data log merge and module data over a BLE device.
+// Usage: dotnet run --project examples/IntegraLibrary.Example [advertised name ...] [--state HEX] [--firmware HEX]
+using IntegraLibrary;
+using IntegraLibrary.Models;
+using Plugin.BLE.Abstractions.Contracts;
+using BleState = Plugin.BLE.Abstractions.DeviceState;
+
+var names = new List<string>();
+var stateHex = "A54A8660";
+var firmwareHex = "07000501";
+for (int i = 0; i < args.Length; i++)
+{
+    if (args[i] == "--state" && i + 1 < args.Length) stateHex = args[++i];
+    else if (args[i] == "--firmware" && i + 1 < args.Length) firmwareHex = args[++i];
+    else names.Add(args[i]);
+}
+if (names.Count == 0)
+    names.AddRange(["#&$A21.100085ABC12340Friendly Name", "#&@B042XYZ78900Another Friendly Name"]);
+
+// The app's default settings (App.xaml): 8 h work time, 15 % duty cycle, 10 s welds, 15 l/min.
+var settings = new CalculationSetting { WorkTime = 8, DutyCycle = 15, WeldDuration = 10, FlowRate = 15 };
+
+Console.WriteLine("== Advertised names and remaining time");
+foreach (var name in names)
+{
+    IntegraModuleCoreInformation cylinder;
+    try
+    {
+        cylinder = new IntegraModuleCoreInformation(Guid.NewGuid(), name, -65, settings);
+    }
+    catch (ArgumentOutOfRangeException)
+    {
+        Console.WriteLine($"'{name}': shorter than its layout's fields, not parsed");
+        continue;
+    }
+    if (string.IsNullOrEmpty(cylinder.Id))
+    {
+        Console.WriteLine($"'{name}': not an advertised cylinder name (too short), nothing set");
+        continue;
+    }
+    Console.WriteLine($"'{name}': gas {cylinder.GasId} ({cylinder.GasName}), leak {cylinder.LeakStatus}, firmware {cylinder.FirmwareVersion}, " +
+                      $"{cylinder.Percentage} %, CTN {cylinder.CTN}, name '{cylinder.FriendlyName}', signal {cylinder.SignalLevel} %");
+    foreach (var mode in Enum.GetValues<ContentCalculation.ContentMode>())
+    {
+        cylinder.CalculationSetting = new CalculationSetting { WorkTime = settings.WorkTime, DutyCycle = settings.DutyCycle, WeldDuration = settings.WeldDuration, FlowRate = settings.FlowRate, Mode = mode };
+        var time = cylinder.WorkingTime;
+        Console.WriteLine($"  {mode}: {time.RemainingHours:0.0} h arc time, {time.RemainingDays:0.0} working days");
+    }
+}
+
+Console.WriteLine("== Device state and firmware");
+Console.WriteLine($"state {stateHex}: {new DeviceState(Convert.FromHexString(stateHex))}");
+Console.WriteLine($"firmware {firmwareHex}: {new FirmwareVersion(Convert.FromHexString(firmwareHex))}");
+
+Console.WriteLine("== Data log from three blocks");
+var log = new DataLog
+{
+    LogBlock1 = new LogBlock(Convert.FromHexString("E507010C081E0064" + "E507010D081E005A")),
+    LogBlock2 = new LogBlock(Convert.FromHexString("0000000000000000" + "E507010E081E0050")),
+    LogBlock3 = new LogBlock(Convert.FromHexString("E507010F081E0046")),
+};
+foreach (var item in log.DataLogItems())
+    Console.WriteLine($"  {item.LogDateCylinderTime:yyyy-MM-dd HH:mm:ss}  {item.Percentage} %");
+
+Console.WriteLine("== Module data over a BLE device");
+var module = new IntegraModuleData(new SampleDevice(Guid.NewGuid(), names[0], -58, BleState.Connected));
+Console.WriteLine($"connected {module.IsConnected}, rssi {module.Rssi}, name '{module.Name}'");
+
+// The Bluetooth radio is a device: this sample stands in for a peripheral the scanner found.
+record SampleDevice(Guid Id, string Name, int Rssi, BleState State) : IDevice;
