@@ -10,6 +10,8 @@ namespace DevExpress.Maui {
 		/// </summary>
 		public static MauiAppBuilder UseDevExpress(this MauiAppBuilder builder) {
 			RuntimeHelpers.RunClassConstructor(typeof(DXImage).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(DXViewBaseCore).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(typeof(SafeKeyboardAreaView).TypeHandle);
 			return builder.ConfigureMauiHandlers(x => {
 				foreach(var pair in DevExpressHandlers.Handlers)
 					x.TryAddHandler(pair.Key, pair.Value);

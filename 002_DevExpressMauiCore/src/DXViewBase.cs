@@ -10,8 +10,9 @@ namespace DevExpress.Maui.Core {
 	/// MeasureCore and ArrangeCore; when InverseLayoutCore is true, every size and rect passing
 	/// between them and the base has its axes swapped.
 	/// </summary>
-	public abstract class DXViewBase : View {
+	public abstract class DXViewBase : DXViewBaseCore {
 		ObservableCollection<VisualElement> visualChildren;
+		bool isArranged;
 		protected DXViewBase() {
 			EnsureCtor();
 		}
@@ -19,7 +20,7 @@ namespace DevExpress.Maui.Core {
 		/// The children are logical children too, so they get this view as parent and inherit its
 		/// binding context.
 		/// </summary>
-		protected internal ObservableCollection<VisualElement> VisualChildrenCore { get { EnsureCtor(); return visualChildren; } }
+		protected internal override ObservableCollection<VisualElement> VisualChildrenCore { get { EnsureCtor(); return visualChildren; } }
 		protected virtual bool InverseLayoutCore { get => false; }
 		/// <summary>
 		/// Runs OnBeforeCtor once, on the first call: from the constructor, or earlier from a
@@ -56,11 +57,14 @@ namespace DevExpress.Maui.Core {
 		/// <summary>
 		/// The size that the content needs within s, with no margin or size requests applied.
 		/// </summary>
-		internal Size MainMeasure(Size s) => Inverse(MeasureCore(Inverse(s)));
+		internal override Size MainMeasure(Size s) => Inverse(MeasureCore(Inverse(s)));
 		/// <summary>
 		/// Lays the children out in r, which is in this view's own coordinates.
 		/// </summary>
-		internal void MainArrange(Rect r) => ArrangeCore(Inverse(r));
+		internal override void MainArrange(Rect r) {
+			isArranged = true;
+			ArrangeCore(Inverse(r));
+		}
 		/// <summary>
 		/// Takes the margin off the constraints and measures the content within the size requests;
 		/// the result is the request if set, else the content's size, kept within the minimum, the
@@ -78,11 +82,15 @@ namespace DevExpress.Maui.Core {
 				Resolve(height, HeightRequest, content.Height, MinimumHeightRequest, MaximumHeightRequest) + margin.VerticalThickness);
 		}
 		/// <summary>
-		/// MAUI places the view in bounds first, then the children are laid out in its frame.
+		/// MAUI places the view in bounds first, then the children are laid out in its frame, once:
+		/// a platform view that lays them out in its own layout pass (Android's PView) has done so
+		/// while MAUI placed it.
 		/// </summary>
 		protected override Size ArrangeOverride(Rect bounds) {
+			isArranged = false;
 			var size = base.ArrangeOverride(bounds);
-			MainArrange(new Rect(Point.Zero, size));
+			if(!isArranged)
+				MainArrange(new Rect(Point.Zero, size));
 			return size;
 		}
 		static double Resolve(double constraint, double request, double measured, double min, double max) {
@@ -101,6 +109,18 @@ namespace DevExpress.Maui.Core {
 			if(newItems != null)
 				foreach(Element child in newItems)
 					AddLogicalChild(child);
+#if ANDROID
+			if(Handler is DXViewBaseHandler handler) {
+				if(e.Action == NotifyCollectionChangedAction.Reset)
+					handler.ClearChildren();
+				if(e.OldItems != null)
+					foreach(Element child in e.OldItems)
+						handler.RemoveChild(child);
+				if(newItems != null)
+					foreach(Element child in newItems)
+						handler.AddChild(child);
+			}
+#endif
 			InvalidateMeasure();
 		}
 	}

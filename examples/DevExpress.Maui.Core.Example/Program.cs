@@ -25,6 +25,9 @@ foreach(var orientation in new[] { StackOrientation.Horizontal, StackOrientation
 		Print($"DXStackLayout {orientation} {alignment}, spacing 10", stack, horizontal ? 110 : 40, horizontal ? 40 : 110);
 	}
 
+ButtonDemo.Run();
+await CarouselDemo.Run();
+
 static void Print(string title, DXLayoutBase layout, double width, double height) {
 	((IView)layout).Measure(width, height);
 	((IView)layout).Arrange(new Rect(0, 0, width, height));

@@ -5,5 +5,6 @@ namespace DevExpress.Maui.Core.Internal {
 		/// No colour set: MAUI's null, which leaves the platform's own colour in place.
 		/// </summary>
 		public static readonly Color Default = null;
+		public static readonly Color Transparent = Colors.Transparent;
 	}
 }

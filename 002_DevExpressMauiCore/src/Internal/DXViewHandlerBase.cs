@@ -36,8 +36,21 @@ namespace DevExpress.Maui.Core.Internal {
 			UnInit(platformView);
 			base.DisconnectHandler(platformView);
 		}
+		/// <summary>
+		/// Builds a new platform view for the same virtual view: the old one is disconnected and
+		/// leaves its native parent, then the view is set again, which creates, connects and maps
+		/// the new one, and that takes the old one's place.
+		/// </summary>
 		protected void RecreatePlatformView() {
-			throw new InvalidOperationException("TODO: RecreatePlatformView");
+			var view = VirtualView;
+			var oldView = PlatformView;
+			var parent = oldView.Parent as ViewGroup;
+			int index = parent?.IndexOfChild(oldView) ?? -1;
+			((IElementHandler)this).DisconnectHandler();
+			parent?.RemoveView(oldView);
+			SetVirtualView(view);
+			if(parent != null && PlatformView.Parent == null)
+				parent.AddView(PlatformView, index);
 		}
 	}
 }
