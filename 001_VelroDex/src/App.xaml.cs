@@ -1,6 +1,6 @@
 using VelroDex.SQLite;
 using VelroDex.StandarDB;
-using VelroDex.View;
+using VelroDex.Views;
 using DevExpress.Maui.Core.Internal;
 namespace VelroDex;
 

@@ -83,7 +83,7 @@ namespace VelroDex
             // As a singleton, one IDataBase instance is shared by every consumer.
             mauiAppBuilder.Services.AddSingleton<Interfaces.IDataBase, SQLite.LiteConnection.Connection>(); // Registro de la base de datos SQLite
             mauiAppBuilder.Services.AddSingleton<Interfaces.ILocalize, Localize>();
-            mauiAppBuilder.Services.AddSingleton<Interfaces.IIntegraService, Services.IntegraService>();
+            mauiAppBuilder.Services.AddSingleton<Interfaces.IIntegraService, Services.MockIntegraService>();
             return mauiAppBuilder;
         }
 

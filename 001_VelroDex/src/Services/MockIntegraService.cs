@@ -21,9 +21,9 @@ public class MockIntegraService : IIntegraService, INotifyPropertyChanged
     private readonly int scanGroupId;
     public MockIntegraService()
     {
-        // DefaultIfEmpty(0) makes the first group 1 on an empty table; with existing groups up to
-        // 3, this instance writes group 4.
-        var max = App.DB.BleDevices.Select(x => x.ScanGroupId).DefaultIfEmpty(0).Max();
+        // An empty table makes the first group 1; with existing groups up to 3, this instance
+        // writes group 4.
+        var max = App.DB.BleDevices.Max(x => (int?)x.ScanGroupId) ?? 0;
         scanGroupId = max + 1;
     }
     public IntegraModuleCoreInformation GetCylinder(Guid deviceId)

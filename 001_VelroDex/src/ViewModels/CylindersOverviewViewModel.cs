@@ -1,0 +1,13 @@
+using VelroDex.Interfaces;
+
+namespace VelroDex.ViewModels;
+
+/// <summary>
+/// Placeholder so the app builds; the page's behaviour is still to be written.
+/// </summary>
+public class CylindersOverviewViewModel : NotifyingViewModel
+{
+    public CylindersOverviewViewModel(INavigationService navigationService) : base(navigationService)
+    {
+    }
+}

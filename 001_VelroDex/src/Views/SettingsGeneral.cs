@@ -1,0 +1,14 @@
+using VelroDex.ViewModels;
+
+namespace VelroDex.Views;
+
+/// <summary>
+/// Placeholder so the app builds; the page's content is still to be written.
+/// </summary>
+public partial class SettingsGeneral : ContentPage
+{
+    public SettingsGeneral(SettingsGeneralViewModel viewModel)
+    {
+        BindingContext = viewModel;
+    }
+}
