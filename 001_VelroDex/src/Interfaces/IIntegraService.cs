@@ -10,6 +10,7 @@ public interface IIntegraService
 {
     TrulyObservableCollection<IntegraModuleCoreInformation> Cylinders { get; }
     IntegraModuleCoreInformation GetCylinder(Guid deviceId);
+    IntegraModuleData GetIntegraData(Guid deviceId);
     Task RenameCylinderAsync(Guid deviceId, string name);
     void StartScan();
     void StopScan();

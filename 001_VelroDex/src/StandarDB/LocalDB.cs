@@ -47,7 +47,7 @@ public class LocalDB : DbContext
         };
     }
 
-    static AppGeneralSettings DefaultSettings()
+    public static AppGeneralSettings DefaultSettings()
     {
         var resources = Application.Current.Resources;
         return new AppGeneralSettings

@@ -2,13 +2,12 @@ using VelroDex.ViewModels;
 
 namespace VelroDex.Views;
 
-/// <summary>
-/// Placeholder so the app builds; the page's content is still to be written.
-/// </summary>
 public partial class RenameCylinder : ContentPage
 {
     public RenameCylinder(RenameCylinderViewModel viewModel)
     {
+        // Set before InitializeComponent, so the XAML bindings resolve against the view model.
         BindingContext = viewModel;
+        InitializeComponent();
     }
 }
