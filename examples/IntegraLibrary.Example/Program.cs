@@ -1,6 +1,7 @@
 // Runs the IntegraLibrary jobs: advertised-name parsing, remaining time (ECO and STD), device-state
 // and firmware decoding, the data log merge and module data over a BLE device.
-// Usage: dotnet run --project examples/IntegraLibrary.Example [advertised name ...] [--state HEX] [--firmware HEX]
+// Usage: dotnet run --project examples/IntegraLibrary.Example -- ['advertised name' ...] [--state HEX] [--firmware HEX]
+// (single quotes keep the shell from reading the $ in a name such as '#&$A21.100085ABC12340Friendly Name')
 using IntegraLibrary;
 using IntegraLibrary.Models;
 using Plugin.BLE.Abstractions.Contracts;
@@ -50,8 +51,8 @@ foreach (var name in names)
 }
 
 Console.WriteLine("== Device state and firmware");
-Console.WriteLine($"state {stateHex}: {new DeviceState(Convert.FromHexString(stateHex))}");
-Console.WriteLine($"firmware {firmwareHex}: {new FirmwareVersion(Convert.FromHexString(firmwareHex))}");
+Decode("state", stateHex, bytes => new DeviceState(bytes));
+Decode("firmware", firmwareHex, bytes => new FirmwareVersion(bytes));
 
 Console.WriteLine("== Data log from three blocks");
 var log = new DataLog
@@ -66,6 +67,19 @@ foreach (var item in log.DataLogItems())
 Console.WriteLine("== Module data over a BLE device");
 var module = new IntegraModuleData(new SampleDevice(Guid.NewGuid(), names[0], -58, BleState.Connected));
 Console.WriteLine($"connected {module.IsConnected}, rssi {module.Rssi}, name '{module.Name}'");
+
+// Both values are 4 bytes; other input is reported, not decoded.
+static void Decode(string label, string hex, Func<byte[], object> decode)
+{
+    try
+    {
+        Console.WriteLine($"{label} {hex}: {decode(Convert.FromHexString(hex))}");
+    }
+    catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException)
+    {
+        Console.WriteLine($"{label} {hex}: not decoded, 4 bytes (8 hex digits) needed");
+    }
+}
 
 // The Bluetooth radio is a device: this sample stands in for a peripheral the scanner found.
 record SampleDevice(Guid Id, string Name, int Rssi, BleState State) : IDevice;

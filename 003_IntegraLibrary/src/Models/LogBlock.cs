@@ -8,7 +8,6 @@ public class LogBlock
 {
     public LogBlock(byte[] data)
     {
-        data ??= [];
         var items = new List<LogEntry>();
         for (int i = 0; i + LogEntry.Length <= data.Length; i += LogEntry.Length)
         {
@@ -20,6 +19,7 @@ public class LogBlock
 
     public IReadOnlyList<LogEntry> LogEntryItems { get; }
 
+    // The debug page shows a block as this text.
     public override string ToString() => string.Join("; ", LogEntryItems);
 }
 
@@ -33,7 +33,8 @@ public class LogEntry
     public LogEntry(byte[] data)
     {
         // An unset date (Month or Day 0) leaves the cylinder time null.
-        LogDateCylinderTime = new TimeDateByteStruct(data).ToDateTime();
+        var time = new TimeDateByteStruct(data);
+        LogDateCylinderTime = time.Month is 0 || time.Day is 0 ? null : new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
         Percentage = data[TimeDateByteStruct.Length];
     }
 

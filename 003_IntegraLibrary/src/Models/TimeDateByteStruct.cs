@@ -29,10 +29,6 @@ public class TimeDateByteStruct
     public int Minute { get; }
     public int Second { get; }
 
-    /// <summary>
-    /// A Month or Day of 0 means unset and gives null.
-    /// </summary>
-    public DateTime? ToDateTime() => Month is 0 || Day is 0 ? null : new DateTime(Year, Month, Day, Hour, Minute, Second);
-
+    // The debug page shows a date as this text.
     public override string ToString() => $"{Year:0000}-{Month:00}-{Day:00} {Hour:00}:{Minute:00}:{Second:00}";
 }
