@@ -6,6 +6,6 @@ public static class Build
 {
     public static class VERSION
     {
-        public static int SdkInt { get; set; } = 34;
+        public static int SdkInt { get; } = 34;
     }
 }

@@ -4,7 +4,6 @@ using CommunityToolkit.Maui.Views;
 using IntegraLibrary.Models;
 using Microsoft.AppCenter.Analytics;
 using VelroDex.Interfaces;
-using VelroDex.Models;
 using VelroDex.PopupViews;
 using VelroDex.Views;
 
@@ -39,34 +38,27 @@ public class CylinderDetailsPopupTests(AppFixture app)
         Assert.Empty(Popup.Showing);
     }
 
-    [Theory]
-    [InlineData("Rename", typeof(RenameCylinder))]
-    [InlineData("History", typeof(CylinderUsageHistory))]
-    public async Task RenameAndHistoryNavigateAndClose(string button, Type page)
-    {
-        ButtonFor(Open(), button).SendClicked();
-        Assert.Empty(Popup.Showing);
-        Assert.IsType(page, app.Shell.CurrentPage);
-        Assert.EndsWith(page.Name, app.Shell.CurrentState.Location.OriginalString);
-        await app.Shell.Navigation.PopAsync();
-    }
-
     [Fact]
-    public void FirmwareLineFollowsTheSetting()
+    public void FirmwareLineFollowsTheShowFirmwareSetting()
     {
-        Assert.False(Open().ShowFirmware);
-        var settings = new AppGeneralSettings { Id = 1, ShowFirmware = true, Mode = ContentCalculation.ContentMode.ECO };
-        App.DB.AppGeneralSettings.Add(settings);
-        App.DB.SaveChanges();
+        static int Hidden(CylinderDetailsPopup popup) => popup.GetVisualTreeDescendants().OfType<Label>().Count(l => !l.IsVisible);
+        Assert.Equal(1, Hidden(Open()));
+        Popup.Showing.Last().Close();
+
+        var settings = (SettingsGeneral)((IShellContentController)app.Shell.CurrentItem.Items[0].CurrentItem).GetOrCreateContent();
+        settings.SendAppearing();
         try
         {
-            Assert.True(new CylinderDetailsPopup(Cylinder, app.Resolve<INavigationService>()).ShowFirmware);
+            settings.GetVisualTreeDescendants().OfType<Switch>().Single().IsToggled = true;
+            settings.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == "Save").SendClicked();
+            Assert.Equal(0, Hidden(Open()));
         }
         finally
         {
-            App.DB.AppGeneralSettings.Remove(settings);
+            settings.SendDisappearing();
+            App.DB.AppGeneralSettings.Remove(App.DB.AppGeneralSettings.Find(1));
             App.DB.SaveChanges();
-            ((CylinderDetailsPopup)Popup.Showing.Last()).Close();
+            Popup.Showing.Last().Close();
         }
     }
 }

@@ -12,6 +12,9 @@ using VelroDex.Views;
 using BleState = Plugin.BLE.Abstractions.DeviceState;
 using static IntegraLibrary.Models.ContentCalculation;
 
+// DebugPage.xaml shows the module data in a TableView of EntryCells, which MAUI marks obsolete.
+#pragma warning disable CS0618
+
 namespace VelroDex.Tests;
 
 /// <summary>
@@ -25,10 +28,21 @@ public class PagesTests(AppFixture app)
 
     TrulyObservableCollection<IntegraModuleCoreInformation> Cylinders => app.Resolve<IIntegraService>().Cylinders;
 
-    async Task<TPage> Open<TPage>(IntegraModuleCoreInformation cylinder = null) where TPage : Page
+    async Task<TPage> Open<TPage>() where TPage : Page
     {
-        var parameters = cylinder == null ? null : new Dictionary<string, object> { { "SelectedCylinder", cylinder } };
-        await app.Resolve<INavigationService>().NavigateToAsync(typeof(TPage).Name, parameters);
+        await app.Resolve<INavigationService>().NavigateToAsync(typeof(TPage).Name);
+        return Assert.IsType<TPage>(app.Shell.CurrentPage);
+    }
+
+    /// <summary>
+    /// Taps the cylinder in the list and, in its details popup, the button: the popup closes and
+    /// the page it opens is returned.
+    /// </summary>
+    TPage FromDetails<TPage>(IntegraModuleCoreInformation cylinder, string button) where TPage : Page
+    {
+        app.CylindersPage.FindByName<CollectionView>("cylinderList").SelectedItem = cylinder;
+        Find<Button>(Popup.Showing.Last(), b => b.Text == button).SendClicked();
+        Assert.Empty(Popup.Showing);
         return Assert.IsType<TPage>(app.Shell.CurrentPage);
     }
 
@@ -39,10 +53,10 @@ public class PagesTests(AppFixture app)
         page.GetVisualTreeDescendants().OfType<T>().First(match ?? (_ => true));
 
     [Fact]
-    public async Task RenamePassesTheNewNameToTheServiceAndTheListShowsIt()
+    public void RenamePassesTheNewNameToTheServiceAndTheListShowsIt()
     {
         var cylinder = Cylinders[0];
-        var page = await Open<RenameCylinder>(cylinder);
+        var page = FromDetails<RenameCylinder>(cylinder, "Rename");
         var entry = Find<Entry>(page);
         Assert.Equal(cylinder.FriendlyName, entry.Text);
 
@@ -52,7 +66,7 @@ public class PagesTests(AppFixture app)
         Assert.Contains(cylinder, app.CylindersPage.FindByName<CollectionView>("cylinderList").ItemsSource.Cast<object>());
         Assert.Equal("Bay 3", cylinder.DisplayName);
 
-        Find<Entry>(await Open<RenameCylinder>(cylinder)).Text = string.Empty;
+        Find<Entry>(FromDetails<RenameCylinder>(cylinder, "Rename")).Text = string.Empty;
         Find<Button>(app.Shell.CurrentPage, b => b.Text == "Save").SendClicked();
         Assert.Equal(cylinder.CTN, cylinder.DisplayName);
     }
@@ -61,7 +75,7 @@ public class PagesTests(AppFixture app)
     public async Task HistoryChartsTheDataLogEmailsItAndGoesBack()
     {
         var cylinder = Cylinders[0];
-        var page = await Open<CylinderUsageHistory>(cylinder);
+        var page = FromDetails<CylinderUsageHistory>(cylinder, "History");
         var viewModel = (CylinderUsageHistoryViewModel)page.BindingContext;
         Assert.Equal(cylinder.DisplayName, viewModel.DisplayName);
         var log = cylinder.DataLogItems;
@@ -76,7 +90,7 @@ public class PagesTests(AppFixture app)
 
         Find<Button>(page).SendClicked();
         Assert.IsType<ExpCylindersPage>(app.Shell.CurrentPage);
-        await Open<CylinderUsageHistory>(cylinder);
+        FromDetails<CylinderUsageHistory>(cylinder, "History");
         Assert.True(viewModel.NavigateBackCommand.CanExecute(null));
         await app.Shell.Navigation.PopAsync();
     }
@@ -91,8 +105,7 @@ public class PagesTests(AppFixture app)
         App.IsDebugMode = true;
         try
         {
-            app.CylindersPage.FindByName<CollectionView>("cylinderList").SelectedItem = cylinder;
-            Find<Button>(Popup.Showing.Last(), b => b.Text == "Rename").SendClicked();
+            FromDetails<RenameCylinder>(cylinder, "Rename");
             var page = Assert.IsType<DebugPage>(app.Shell.Navigation.NavigationStack[^2]);
             Assert.Same(data, ((DebugPageViewModel)page.BindingContext).IntegraModuleData);
             Assert.Equal("SN-1", ((EntryCell)((TableView)page.Content).Root[0][0]).Text);
@@ -155,6 +168,7 @@ public class PagesTests(AppFixture app)
         }
         finally
         {
+            page.SendDisappearing();
             App.DB.AppGeneralSettings.Remove(App.DB.AppGeneralSettings.Find(1));
             App.DB.SaveChanges();
         }

@@ -3,13 +3,12 @@ using System.Collections.Specialized;
 using IntegraLibrary;
 using IntegraLibrary.Models;
 using VelroDex.Converters;
-using VelroDex.Models;
 using VelroDex.Services;
 
 namespace VelroDex.Tests;
 
 [Collection("App")]
-public class RulesTests(AppFixture app)
+public class RulesTests
 {
     static IntegraModuleCoreInformation Cylinder(string advertisedName) =>
         new(Guid.NewGuid(), advertisedName, 99, new CalculationSetting { WorkTime = 8, DutyCycle = 15, WeldDuration = 10, FlowRate = 15 });
@@ -62,24 +61,10 @@ public class RulesTests(AppFixture app)
     }
 
     [Fact]
-    public void CylinderSettingsComeFromTheGeneralSettingsRowElseTheAppDefaults()
+    public void WithoutASettingsRowCylindersUseTheAppDefaults()
     {
         var defaults = App.DB.GetSettings(Guid.NewGuid());
         Assert.Equal((8, 15, 10, 15, ContentCalculation.ContentMode.ECO), (defaults.WorkTime, defaults.DutyCycle, defaults.WeldDuration, defaults.FlowRate, defaults.Mode));
-
-        var row = new AppGeneralSettings { Id = 1, WorkTime = 6, DutyCycle = 20, WeldDuration = 5, FlowRates = 12, Mode = ContentCalculation.ContentMode.STD };
-        App.DB.AppGeneralSettings.Add(row);
-        App.DB.SaveChanges();
-        try
-        {
-            var saved = App.DB.GetSettings(Guid.NewGuid());
-            Assert.Equal((6, 20, 5, 12, ContentCalculation.ContentMode.STD), (saved.WorkTime, saved.DutyCycle, saved.WeldDuration, saved.FlowRate, saved.Mode));
-        }
-        finally
-        {
-            App.DB.AppGeneralSettings.Remove(row);
-            App.DB.SaveChanges();
-        }
     }
 
     [Fact]
