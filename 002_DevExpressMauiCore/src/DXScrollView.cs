@@ -29,6 +29,9 @@ namespace DevExpress.Maui.Core {
 		double IDXScrollView.ViewportHeight => viewport.Height;
 		Size ContentSize => new Size(viewport.Width * zoomFactor, viewport.Height * zoomFactor);
 		public event EventHandler<ScrolledEventArgs> Scrolled;
+		/// <summary>
+		/// No platform view of this library recognizes a pinch, so nothing raises it yet.
+		/// </summary>
 		public event EventHandler<DXPinchEventArgs> Pinch;
 		public DXScrollView() {
 			Pan += OnPan;
@@ -52,7 +55,6 @@ namespace DevExpress.Maui.Core {
 			ArrangeContent();
 			Scrolled?.Invoke(this, new ScrolledEventArgs(x, y));
 		}
-		protected internal void RaisePinch(Point point, double scale, GestureStatus status) => Pinch?.Invoke(this, new DXPinchEventArgs(point, scale, status));
 		/// <summary>
 		/// Takes effect on the next measure.
 		/// </summary>

@@ -1,4 +1,3 @@
-using System.Reflection;
 using DevExpress.Maui.Core;
 using DevExpress.Maui.Core.Internal;
 using Microsoft.Maui;
@@ -22,8 +21,7 @@ public class CarouselTests {
 	static DXScrollView CurrentPage(DXCarouselItemPanel carousel) => (DXScrollView)carousel.Children.Single(x => x.Frame.X == 0);
 	static string[] PageTexts(DXCarouselItemPanel carousel) => carousel.Children.OrderBy(x => x.Frame.X).Select(x => ((Label)((DXScrollView)x).Content).Text).ToArray();
 	// The gestures a platform handler reports to the page.
-	static void Pan(DXScrollView page, double x, GestureStatus status) => Raise(page, "RaisePan", new Point(x, 0), status);
-	static void Raise(DXScrollView page, string name, params object[] args) => typeof(DXViewBaseCore).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, args);
+	static void Pan(DXScrollView page, double x, GestureStatus status) => page.RaisePan(new Point(x, 0), status);
 
 	[Fact]
 	public void BuildsThreePagesAroundTheCurrentItem() {
@@ -82,7 +80,7 @@ public class CarouselTests {
 		var carousel = Carousel();
 		var page = CurrentPage(carousel);
 		Pan(page, 0, GestureStatus.Started);
-		Raise(page, "RaiseSwipe", SwipeDirection.Left);
+		page.RaiseSwipe(SwipeDirection.Left);
 		Pan(page, -10, GestureStatus.Completed);
 		Assert.Equal(1, carousel.CurrentItemIndex);
 	}

@@ -1,5 +1,8 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Handlers;
+#if ANDROID
+using DevExpress.Maui.Core.Android.Internal;
+#endif
 namespace DevExpress.Maui.Core.Internal {
 	/// <summary>
 	/// MAUI's image handler with TintColor mapped as well.
@@ -11,8 +14,13 @@ namespace DevExpress.Maui.Core.Internal {
 		public DXImageHandler()
 			: base(DXImageMapper) { }
 		/// <summary>
-		/// A platform-less target has no image view to tint; a platform applies the colour here.
+		/// On Android the image view is tinted with the colour, or untinted when none is set; a
+		/// platform-less target has no image view to tint.
 		/// </summary>
-		public static void MapTintColor(DXImageHandler handler, DXImage image) { }
+		public static void MapTintColor(DXImageHandler handler, DXImage image) {
+#if ANDROID
+			handler.PlatformView.ImageTintList = image.TintColor == null ? null : global::Android.Content.Res.ColorStateList.ValueOf(image.TintColor.ToAndroidIconColorDX());
+#endif
+		}
 	}
 }

@@ -10,7 +10,7 @@ namespace DevExpress.Maui.Core.Internal {
 	/// view reports back. A gesture is recognized natively only while its event has subscribers.
 	/// </summary>
 	public abstract class DXViewBaseCore : View {
-		bool coreIsClippedToBounds;
+		bool coreIsClippedToBounds = true;
 		CornerRadius coreCornerRadius;
 		Thickness coreBorderThickness;
 		Color coreBorderColor;
@@ -30,6 +30,10 @@ namespace DevExpress.Maui.Core.Internal {
 		/// Whether the platform view takes touches itself; fixed when the platform view is built.
 		/// </summary>
 		protected internal virtual bool UserInteractionEnabled => false;
+		/// <summary>
+		/// True by default, as on the platform view: a panel's content (a carousel's neighbouring
+		/// pages) stays inside its bounds.
+		/// </summary>
 		protected internal bool CoreIsClippedToBounds { get => coreIsClippedToBounds; set => SetPropertyHelper.Set(ref coreIsClippedToBounds, value, UpdatePlatformAppearance); }
 		protected internal CornerRadius CoreCornerRadius { get => coreCornerRadius; set => SetPropertyHelper.Set(ref coreCornerRadius, value, UpdatePlatformAppearance); }
 		protected internal Thickness CoreBorderThickness { get => coreBorderThickness; set => SetPropertyHelper.Set(ref coreBorderThickness, value, UpdatePlatformAppearance); }

@@ -19,7 +19,7 @@ namespace DevExpress.Maui.Core.Internal {
 		/// when the instance actually changes; setting the same view again does nothing here.
 		/// </summary>
 		public sealed override void SetVirtualView(IView view) {
-			var ov = VirtualView;
+			var ov = ((IElementHandler)this).VirtualView;
 			base.SetVirtualView(view);
 			var nv = VirtualView;
 			if(!ReferenceEquals(ov, nv))
@@ -36,11 +36,6 @@ namespace DevExpress.Maui.Core.Internal {
 			UnInit(platformView);
 			base.DisconnectHandler(platformView);
 		}
-		/// <summary>
-		/// Builds a new platform view for the same virtual view: the old one is disconnected and
-		/// leaves its native parent, then the view is set again, which creates, connects and maps
-		/// the new one, and that takes the old one's place.
-		/// </summary>
 		protected void RecreatePlatformView() {
 			var view = VirtualView;
 			var oldView = PlatformView;

@@ -7,16 +7,16 @@ namespace DevExpress.Maui.Core.Internal {
 	/// view on screen with the size of the viewport it shows through.
 	/// </summary>
 	public class LayoutElement {
+		readonly int uniqueElementId;
+		Rect visibleArea;
+		Size viewPort;
 		public LayoutElement(View view, int index, int uniqueElementId) {
 			View = view;
 			Index = index;
-			UniqueElementId = uniqueElementId;
+			this.uniqueElementId = uniqueElementId;
 		}
 		public View View { get; }
 		public int Index { get; private set; }
-		public int UniqueElementId { get; }
-		public Rect VisibleArea { get; private set; }
-		public Size ViewPort { get; private set; }
 		/// <summary>
 		/// Points the element at another item; the caller binds the view to it.
 		/// </summary>
@@ -38,10 +38,10 @@ namespace DevExpress.Maui.Core.Internal {
 			SetViewPort(viewPort);
 		}
 		public void SetVisibleArea(Rect visibleArea) {
-			VisibleArea = visibleArea;
+			this.visibleArea = visibleArea;
 		}
 		public void SetViewPort(Size viewPort) {
-			ViewPort = viewPort;
+			this.viewPort = viewPort;
 		}
 	}
 }
