@@ -46,7 +46,7 @@ public class RulesTests
         var converter = new RemainingDaysToHrConverter();
         var full = Cylinder("#&$A01.100100ABC12340Full").WorkingTime;
         var low = Cylinder("#&$A01.100001ABC12340Low").WorkingTime;
-        Assert.Equal($"{full.RemainingDays:0} days", converter.Convert(full, typeof(string), null, null));
+        Assert.Equal($"{full.RemainingDays:0.#} days", converter.Convert(full, typeof(string), null, null));
         Assert.Equal($"{low.RemainingHours:0.#} hrs", converter.Convert(low, typeof(string), null, null));
     }
 
