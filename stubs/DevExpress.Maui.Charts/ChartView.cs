@@ -16,7 +16,7 @@ public enum AxisNavigationMode { Scroll }
 [ContentProperty(nameof(Series))]
 public class ChartView : View
 {
-    readonly List<BindableObject> children = new();
+    readonly ChartParts parts = new();
     Hint hint;
     Legend legend;
     DateTimeAxisX axisX;
@@ -37,17 +37,20 @@ public class ChartView : View
     public DateTimeAxisX AxisX { get => axisX; set => axisX = Adopt(value); }
     public NumericAxisY AxisY { get => axisY; set => axisY = Adopt(value); }
 
-    T Adopt<T>(T child) where T : BindableObject
-    {
-        children.Add(child);
-        SetInheritedBindingContext(child, BindingContext);
-        return child;
-    }
+    T Adopt<T>(T child) where T : BindableObject => parts.Hold(child);
 
     protected override void OnBindingContextChanged()
     {
         base.OnBindingContextChanged();
-        children.ForEach(c => SetInheritedBindingContext(c, BindingContext));
+        SetInheritedBindingContext(parts, BindingContext);
+    }
+
+    /// <summary>
+    /// The chart's own parts, which take the chart's binding context through it.
+    /// </summary>
+    sealed class ChartParts : ChartElement
+    {
+        public T Hold<T>(T child) where T : BindableObject => Adopt(child);
     }
 }
 
