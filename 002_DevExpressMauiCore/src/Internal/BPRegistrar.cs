@@ -7,12 +7,11 @@ namespace DevExpress.Maui.Core.Internal {
 	/// </summary>
 	public class BPRegistrar<T> {
 		public BindableProperty Create<TValue>(string name, TValue defaultValue, Action<T, TValue, TValue> propertyChanged = null) {
-			return BindableProperty.Create(name, typeof(TValue), typeof(T), defaultValue,
-				propertyChanged: propertyChanged == null ? null : (x, ov, nv) => propertyChanged((T)(object)x, (TValue)ov, (TValue)nv));
+			return Create(name, defaultValue, propertyChanged, null, null, BindingMode.OneWay);
 		}
 		public BindableProperty Create<TValue>(string name, TValue defaultValue, Action<T, TValue, TValue> propertyChanged, Action<T, TValue, TValue> propertyChanging, Func<T, TValue, TValue> coerceValue, BindingMode defaultBindingMode) {
 			return BindableProperty.Create(name, typeof(TValue), typeof(T), defaultValue, defaultBindingMode,
-				propertyChanged: propertyChanged == null ? null : (x, ov, nv) => propertyChanged((T)(object)x, (TValue)ov, (TValue)nv),
+				propertyChanged: Changed(propertyChanged),
 				propertyChanging: propertyChanging == null ? null : (x, ov, nv) => propertyChanging((T)(object)x, (TValue)ov, (TValue)nv),
 				coerceValue: coerceValue == null ? null : (x, v) => coerceValue((T)(object)x, (TValue)v));
 		}
@@ -21,7 +20,7 @@ namespace DevExpress.Maui.Core.Internal {
 		/// </summary>
 		public BindablePropertyKey CreateReadOnly<TValue>(string name, TValue defaultValue, Action<T, TValue, TValue> propertyChanged = null) {
 			return BindableProperty.CreateReadOnly(name, typeof(TValue), typeof(T), defaultValue,
-				propertyChanged: propertyChanged == null ? null : (x, ov, nv) => propertyChanged((T)(object)x, (TValue)ov, (TValue)nv));
+				propertyChanged: Changed(propertyChanged));
 		}
 		/// <summary>
 		/// An attached property named after its getter without the "Get" prefix, so
@@ -32,6 +31,9 @@ namespace DevExpress.Maui.Core.Internal {
 			string name = getterName.StartsWith("Get", StringComparison.Ordinal) ? getterName.Substring(3) : getterName;
 			return BindableProperty.CreateAttached(name, typeof(TValue), typeof(T), default(TValue),
 				defaultValueCreator: x => defaultValueFactory((TTarget)x));
+		}
+		static BindableProperty.BindingPropertyChangedDelegate Changed<TValue>(Action<T, TValue, TValue> propertyChanged) {
+			return propertyChanged == null ? null : (x, ov, nv) => propertyChanged((T)(object)x, (TValue)ov, (TValue)nv);
 		}
 	}
 }
