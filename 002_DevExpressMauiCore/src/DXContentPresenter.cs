@@ -126,10 +126,7 @@ namespace DevExpress.Maui.Core {
 			}
 		}
 		void OnContentChanged(View ov, View nv) {
-			if(ov != null)
-				VisualChildrenCore.Remove(ov);
-			if(nv != null)
-				VisualChildrenCore.Add(nv);
+			ReplaceVisualChild(ov, nv);
 			ApplyToContent();
 		}
 		/// <summary>

@@ -16,11 +16,8 @@ namespace DevExpress.Maui.Core {
 		public View Content {
 			get { return content; }
 			set {
-				if(content != null)
-					VisualChildrenCore.Remove(content);
+				ReplaceVisualChild(content, value);
 				content = value;
-				if(content != null)
-					VisualChildrenCore.Add(content);
 			}
 		}
 		public double ScrollX { get; private set; }

@@ -34,6 +34,15 @@ namespace DevExpress.Maui.Core {
 			OnBeforeCtor();
 		}
 		protected virtual void OnBeforeCtor() { }
+		/// <summary>
+		/// Puts nv in ov's place among the children, for a view that shows one content view.
+		/// </summary>
+		protected void ReplaceVisualChild(View ov, View nv) {
+			if(ov != null)
+				VisualChildrenCore.Remove(ov);
+			if(nv != null)
+				VisualChildrenCore.Add(nv);
+		}
 		protected abstract Size MeasureCore(Size s);
 		protected abstract void ArrangeCore(Rect bounds);
 		/// <summary>

@@ -15,7 +15,7 @@ namespace DevExpress.Maui.Core {
 		public static readonly BindableProperty ContentProperty;
 		static readonly BPRegistrar<SafeKeyboardAreaView> registrar = new BPRegistrar<SafeKeyboardAreaView>();
 		static SafeKeyboardAreaView() {
-			ContentProperty = registrar.Create<View>(nameof(Content), null, (x, ov, nv) => x.OnContentChanged(ov, nv));
+			ContentProperty = registrar.Create<View>(nameof(Content), null, (x, ov, nv) => x.ReplaceVisualChild(ov, nv));
 #if ANDROID
 			DevExpressHandlers.TryAddHandler<SafeKeyboardAreaView, SafeKeyboardAreaViewHandler>();
 #endif
@@ -53,12 +53,6 @@ namespace DevExpress.Maui.Core {
 		protected override void ArrangeCore(Rect bounds) {
 			if(Content != null)
 				ArrangeChild(Content, Deflate(bounds, keyboardInset));
-		}
-		void OnContentChanged(View ov, View nv) {
-			if(ov != null)
-				VisualChildrenCore.Remove(ov);
-			if(nv != null)
-				VisualChildrenCore.Add(nv);
 		}
 		/// <summary>
 		/// On Android the platform views up to the root measure again too, since the keyboard does
