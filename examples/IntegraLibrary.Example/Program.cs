@@ -25,19 +25,10 @@ var settings = new CalculationSetting { WorkTime = 8, DutyCycle = 15, WeldDurati
 Console.WriteLine("== Advertised names and remaining time");
 foreach (var name in names)
 {
-    IntegraModuleCoreInformation cylinder;
-    try
-    {
-        cylinder = new IntegraModuleCoreInformation(Guid.NewGuid(), name, -65, settings);
-    }
-    catch (ArgumentOutOfRangeException)
-    {
-        Console.WriteLine($"'{name}': shorter than its layout's fields, not parsed");
-        continue;
-    }
+    var cylinder = new IntegraModuleCoreInformation(Guid.NewGuid(), name, -65, settings);
     if (string.IsNullOrEmpty(cylinder.Id))
     {
-        Console.WriteLine($"'{name}': not an advertised cylinder name (too short), nothing set");
+        Console.WriteLine($"'{name}': shorter than its layout's fields, not parsed");
         continue;
     }
     Console.WriteLine($"'{name}': gas {cylinder.GasId} ({cylinder.GasName}), leak {cylinder.LeakStatus}, firmware {cylinder.FirmwareVersion}, " +

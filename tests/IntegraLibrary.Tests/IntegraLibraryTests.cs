@@ -44,7 +44,9 @@ public class IntegraLibraryTests
         Assert.Equal("XYZ7890", cylinder.DisplayName);
 
         cylinder.Update("#&$C0", -95);
+        cylinder.Update("#&$C01.100085ABC1234", -95);
         cylinder.Update(string.Empty, -95);
+        Assert.Equal(string.Empty, Cylinder("#&@C085ABC1234").Id);
 
         Assert.Equal('B', cylinder.GasId);
         Assert.Equal(80, cylinder.SignalLevel);

@@ -53,12 +53,13 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
     }
 
     /// <summary>
-    /// A null name or one under 11 characters is ignored and leaves every property unchanged. Only
-    /// the constructor passes isNew, so later calls never replace DeviceId.
+    /// A null name, or one shorter than its layout's fields (21 characters for "#&$", 15 otherwise),
+    /// is ignored and leaves every property unchanged. Only the constructor passes isNew, so later
+    /// calls never replace DeviceId.
     /// </summary>
     public void Update(string deviceName, int rssi, Guid deviceId = default, bool isNew = false)
     {
-        if (!string.IsNullOrEmpty(deviceName) && deviceName.Length >= 11)
+        if (!string.IsNullOrEmpty(deviceName) && deviceName.Length >= (deviceName.StartsWith("#&$", StringComparison.Ordinal) ? 21 : 15))
         {
             if (isNew)
             {
