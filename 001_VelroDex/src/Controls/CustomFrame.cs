@@ -14,12 +14,8 @@ public class CustomFrame : Frame
         base.CornerRadius = 0;
     }
 
-    /// <summary>
-    /// Registered under the name "CustomFrame" rather than "CornerRadius", so bindings and styles
-    /// keyed by property name will not find it.
-    /// </summary>
     public static readonly BindableProperty CornerRadiusProperty =
-    BindableProperty.Create(nameof(CustomFrame), typeof(CornerRadius), typeof(CustomFrame));
+    BindableProperty.Create(nameof(CornerRadius), typeof(CornerRadius), typeof(CustomFrame));
 
     public new CornerRadius CornerRadius
     {

@@ -72,17 +72,17 @@ namespace VelroDex.PopupViews
             Launcher.OpenAsync("https://secure.reorder.example/login/authenticate.aspx");
         }
 
-        private void NavigateToRename(object sender, EventArgs e)
+        private async void NavigateToRename(object sender, EventArgs e)
         {
             var parameters = new Dictionary<string, object>
             {
                 { "SelectedCylinder", integraModuleCoreInformation }
             };
 
-            // In debug mode both pages are requested with the same parameters, DebugPage first,
-            // and neither call is awaited.
+            // In debug mode both pages are requested with the same parameters, DebugPage first;
+            // it is awaited so the two navigations do not overlap.
             if (App.IsDebugMode)
-                _navigationService.NavigateToAsync("DebugPage", parameters);
+                await _navigationService.NavigateToAsync("DebugPage", parameters);
             _navigationService.NavigateToAsync("RenameCylinder",parameters);
             // Close is called right after starting navigation, without waiting for it to finish.
             Close();

@@ -128,7 +128,7 @@ public class MockIntegraService : IIntegraService, INotifyPropertyChanged
             randomizedSerialNumber = $"ABC{random.Next(1000, 9999)}";
             randomizedDisplayGasName = $"#&${randomizedGutType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0";
             var guidX = Guid.NewGuid();
-            var settingsX = App.DB.GetSettings(guid);
+            var settingsX = App.DB.GetSettings(guidX);
             IntegraModuleCoreInformation integraX = new(guidX, randomizedDisplayGasName, 99, settingsX);
             Cylinders.Add(integraX);
             PopulateDataLog(integraX.DeviceId);

@@ -28,6 +28,9 @@ namespace VelroDex.ViewModels
                 OnPropertyChanged(nameof(IsRunningActivityIndicator));
                 OnPropertyChanged(nameof(NavigateHomeCommand));
                 OnPropertyChanged(nameof(NavigateBackCommand));
+                // The commands stay the same instances, so their can-execute is re-queried here.
+                (navigateHomeCommand as Command)?.ChangeCanExecute();
+                (navigateBackCommand as Command)?.ChangeCanExecute();
             }
         }
         public void SetActivityIndicator()
