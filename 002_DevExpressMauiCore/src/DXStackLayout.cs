@@ -145,8 +145,8 @@ namespace DevExpress.Maui.Core {
                 // This is an equal share of the free space among the children that can still grow.
                 double step = width / (childrenSizes.Count - arrangedSizes);
                 for(int i = 0; i < childrenSizes.Count; i++) {
-                    // Children before a cap see the older, smaller share, since the loop makes a
-                    // single pass.
+                    // After a cap the pass starts over, so children before it are checked against
+                    // the larger share too.
                     double extension = childrenSizes[i].MaxRequest.Width - childrenSizes[i].Desired.Width;
                     // A child whose room to its maximum width is smaller than the share is capped
                     // there, and the share is recomputed for the rest. Example: 90 free across
@@ -157,6 +157,7 @@ namespace DevExpress.Maui.Core {
                         ++arrangedSizes;
                         width -= extension;
                         step = width / (childrenSizes.Count - arrangedSizes);
+                        i = -1;
                     }
                 }
                 for(int i = 0; i < childrenSizes.Count; i++) {

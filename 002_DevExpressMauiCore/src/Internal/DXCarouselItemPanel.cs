@@ -112,9 +112,11 @@ namespace DevExpress.Maui.Core.Internal {
 			int newCurrentItemIndex = GetNextIndex(CurrentItemIndex);
 			await AnimateTranslation(IsVertical ? -Height : -Width);
 			// Returns early when the index already equals the target, for example after a single
-			// item loops onto itself, so the elements are not rotated.
-			if(currentItemIndex == newCurrentItemIndex)
+			// item loops onto itself, so the elements are not rotated; the page moves back in place.
+			if(currentItemIndex == newCurrentItemIndex) {
+				ChangeTranslation(0);
 				return;
+			}
 			currentItemIndex = newCurrentItemIndex;
 			var firstElement = CurrentElements.First;
 			int nextIndex = GetNextIndex(newCurrentItemIndex);
@@ -131,8 +133,10 @@ namespace DevExpress.Maui.Core.Internal {
 			// on.
 			int newCurrentItemIndex = CurrentItemIndex == 0 ? ItemsCount - 1 : CurrentItemIndex - 1;
 			await AnimateTranslation(IsVertical ? Height : Width);
-			if(currentItemIndex == newCurrentItemIndex)
+			if(currentItemIndex == newCurrentItemIndex) {
+				ChangeTranslation(0);
 				return;
+			}
 			currentItemIndex = newCurrentItemIndex;
 			var lastElement = CurrentElements.Last;
 			int previousIndex = GetPreviousIndex(newCurrentItemIndex);

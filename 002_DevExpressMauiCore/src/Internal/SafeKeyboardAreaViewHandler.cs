@@ -23,9 +23,10 @@ namespace DevExpress.Maui.Core.Internal {
 		protected override void InitOnVirtualViewChanged([NotNull] ViewGroup pView, DXViewBaseCore ov, [NotNull] DXViewBaseCore nv) {
 			base.InitOnVirtualViewChanged(pView, ov, nv);
 			var p = (P.DXSafeKeyboardAreaView)pView;
-			// Pushes the current keyboard state right away, then subscribes for later changes;
-			// UnInit removes the same handler.
+			// Pushes the current keyboard state right away, then subscribes for later changes once,
+			// even when a second virtual view arrives before disconnect; UnInit removes the same handler.
 			UpdateKeyboardHeight();
+			p.KeyboardHeightChanged -= OnKeyboardHeightChanged;
 			p.KeyboardHeightChanged += OnKeyboardHeightChanged;
 		}
 		protected override void UnInit([NotNull] ViewGroup pView) {
