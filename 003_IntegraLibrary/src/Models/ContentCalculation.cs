@@ -273,13 +273,13 @@ public class ContentCalculation
 
         Results = new();
 
-        double appoxAvgFlowRate = ApproxAvgFlowRate(flowRate, contentMode, weldDuration);
-        Results.ApproxAvgFlowRate = appoxAvgFlowRate;
+        double approxAvgFlowRate = ApproxAvgFlowRate(flowRate, contentMode, weldDuration);
+        Results.ApproxAvgFlowRate = approxAvgFlowRate;
 
         double approxDailyFlowTime = ApproxDailyFlowTime(dutyCycle, dailyWorkingTime);
         Results.ApproxDailyFlowTime = approxDailyFlowTime;
 
-        double approxDailyConsumption = ApproxDailyConsumption(appoxAvgFlowRate, approxDailyFlowTime);
+        double approxDailyConsumption = ApproxDailyConsumption(approxAvgFlowRate, approxDailyFlowTime);
         Results.ApproxDailyConsumption = approxDailyConsumption;
 
         if (contentMode == ContentMode.ECO)

@@ -10,13 +10,9 @@ public class FirmwareVersion
             var value = BitConverter.ToUInt32(data, 0);
 
             // Each field is 5 bits (0–31). Bits 5–15, 21–22 and 28–31 are ignored.
-            var SVNCommit = (int)(value & 0x1F);        //  Bit 0 - 4
-            var minorRev = (int)((value >> 16) & 0x1F); //  Bit 16 - 20
-            var majorRev = (int)((value >> 23) & 0x1F); //  Bit 23 - 27
-
-            this.SVNCommit = SVNCommit;
-            this.MajorRev = majorRev;
-            this.MinorRev = minorRev;
+            SVNCommit = (int)(value & 0x1F);        //  Bit 0 - 4
+            MinorRev = (int)((value >> 16) & 0x1F); //  Bit 16 - 20
+            MajorRev = (int)((value >> 23) & 0x1F); //  Bit 23 - 27
         }
     }
 

@@ -18,7 +18,7 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
 {
     private string _id;
     private int _percentage;
-    private string _cTN;
+    private string _ctn;
     private string _friendlyName;
     private char _gasId;
     private int _rssi;
@@ -34,7 +34,7 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
     private string _firmwareVersion;
     private LeakStatus _leakStatus;
     private CalculationSetting _calculationSetting;
-    private double _deviceDateTimeOffSetSeconds;
+    private double _deviceDateTimeOffsetSeconds;
 
     /// <summary>
     /// Strings start empty so DisplayName and the ordinal comparisons have non-null values even if
@@ -72,9 +72,9 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
             var rawLeakStatus = string.Empty;
             string firmwareVersion;
             string percentage;
-            int ctnStart;  
-            int ctnEnd;    
-            int nameStart; 
+            int percentageStart;
+            int ctnStart;
+            int nameStart;
 
             // Prefixed layout: leak status at 4, firmware at 5–9, percentage at 10–12, CTN at
             // 13–19, friendly name from 21.
@@ -82,24 +82,23 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
             {
                 rawLeakStatus = deviceName.Substring(4, 1);
                 firmwareVersion = deviceName.Substring(5, 5);
-                ctnStart = 10;
-                ctnEnd = 13;
+                percentageStart = 10;
+                ctnStart = 13;
                 nameStart = 21;
             }
             else
             {
-                // The interpolation yields "0.03". This layout has no leak field, so leak status
-                // is parsed from an empty string.
-                firmwareVersion = $"{0}.03";
-                ctnStart = 4;
-                ctnEnd = 7;
+                // This layout has no leak field, so leak status is parsed from an empty string.
+                firmwareVersion = "0.03";
+                percentageStart = 4;
+                ctnStart = 7;
                 nameStart = 15;
             }
             
             // Unprefixed example: characters 4–6 "085" give 85, characters 7–13 are the CTN, and
             // the friendly name starts at 15.
-            percentage = deviceName.Substring(ctnStart, 3);
-            CTN = deviceName.Substring(ctnEnd, 7);
+            percentage = deviceName.Substring(percentageStart, 3);
+            CTN = deviceName.Substring(ctnStart, 7);
             FriendlyName = IntegraUtils.FormatCTN(deviceName.Substring(nameStart, deviceName.Length - nameStart));
             // Invariant culture with NumberStyles.Any accepts surrounding whitespace; text that
             // does not parse shows as 0.
@@ -173,15 +172,15 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
 
     public string CTN
     {
-        get => _cTN;
+        get => _ctn;
         private set
         {
-            if (string.Equals(_cTN, value, StringComparison.Ordinal))
+            if (string.Equals(_ctn, value, StringComparison.Ordinal))
             {
                 return;
             }
 
-            _cTN = value;
+            _ctn = value;
             OnPropertyChanged(nameof(DisplayName));
             OnPropertyChanged();
         }
@@ -335,7 +334,7 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
         }
     }
 
-    public Color InRangeColor => InRange ? Color.FromRgb(255, 255, 255) : Color.FromRgb(211, 211, 211);
+    public Color InRangeColor => InRange ? Colors.White : Colors.LightGray;
 
     public Color CylinderColour
     {
@@ -477,11 +476,11 @@ public class IntegraModuleCoreInformation : INotifyPropertyChanged
 
     public double DeviceDateTimeOffsetSeconds
     {
-        get => _deviceDateTimeOffSetSeconds;
+        get => _deviceDateTimeOffsetSeconds;
         set
         {
-            if (_deviceDateTimeOffSetSeconds == value) return;
-            _deviceDateTimeOffSetSeconds = value;
+            if (_deviceDateTimeOffsetSeconds == value) return;
+            _deviceDateTimeOffsetSeconds = value;
             OnPropertyChanged();
         }
     }
