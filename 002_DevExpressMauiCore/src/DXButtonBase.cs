@@ -441,7 +441,7 @@ namespace DevExpress.Maui.Core {
 			var toScale = GetActualScale();
 			// Animation runs only when the button is loaded and AnimationDuration is above zero;
 			// otherwise every target is applied at once.
-			var isAnimationAvailable = ((VisualElement)this).IsLoaded && AnimationDuration > TimeSpan.Zero;
+			var isAnimationAvailable = IsLoaded && AnimationDuration > TimeSpan.Zero;
 			if(!useAnimation || !isAnimationAvailable) {
 				CoreBackground = toBackground;
 				CoreBorderColor = toBorder;
@@ -693,7 +693,7 @@ namespace DevExpress.Maui.Core {
 
 			void SubscribeToggleMessages() {
 				if(isSubscribedToggleMessages) return;
-				Messenger.Default.Register<ToogleMessage>(this, OnToggleMessage);
+				Messenger.Default.Register<ToggleMessage>(this, OnToggleMessage);
 				isSubscribedToggleMessages = true;
 			}
 			/// <summary>
@@ -704,11 +704,11 @@ namespace DevExpress.Maui.Core {
 				if(string.IsNullOrEmpty(GroupName)) return;
 				if(IsChecked) {
 					var scope = GetVisualScope();
-					Messenger.Default.Send(new ToogleMessage(this, scope));
+					Messenger.Default.Send(new ToggleMessage(this, scope));
 				}
 			}
 
-			void OnToggleMessage(ToogleMessage message) {
+			void OnToggleMessage(ToggleMessage message) {
 				// A message is ignored by its own sender, by buttons with no group name and by
 				// buttons in a different global scope or group.
 				if(string.IsNullOrEmpty(GroupName) || message.Sender == this || message.Sender.globalGroupScope != globalGroupScope || message.Sender.GroupName != GroupName) return;
@@ -724,10 +724,10 @@ namespace DevExpress.Maui.Core {
 			/// group.
 			/// </summary>
 			Element GetVisualScope() => LayoutHelper.GetParents(owner, null, true).OfType<Element>().FirstOrDefault(x => GetIsGroupScope(x));
-			class ToogleMessage {
+			class ToggleMessage {
 				public ToggleButtonGroupConnector Sender { get; }
 				public Element Scope { get; }
-				public ToogleMessage(ToggleButtonGroupConnector sender, Element scope) { Sender = sender; Scope = scope; }
+				public ToggleMessage(ToggleButtonGroupConnector sender, Element scope) { Sender = sender; Scope = scope; }
 			}
 		}
 	}

@@ -20,9 +20,9 @@ namespace DevExpress.Maui.Core {
             double width = 0;
             double height = 0;
             int visibleChildrenCount = 0;
-            double widthConstraint = s.Height;
+            double heightConstraint = s.Height;
             foreach(VisualElement child in children.Where(x => x.IsVisible)) {
-                Size size = measureChild(child, new Size(double.PositiveInfinity, widthConstraint));
+                Size size = measureChild(child, new Size(double.PositiveInfinity, heightConstraint));
                 height = Math.Max(height, size.Height);
                 width += size.Width;
                 ++visibleChildrenCount;
@@ -38,7 +38,7 @@ namespace DevExpress.Maui.Core {
         /// Vertical layouts report inverse, so the same horizontal algorithms serve both
         /// orientations with the axes swapped.
         /// </summary>
-        protected override bool InverseLayoutCore { get => (Orientation == StackOrientation.Horizontal) ? false : true; }
+        protected override bool InverseLayoutCore { get => Orientation != StackOrientation.Horizontal; }
         protected override Size MeasureCore(Size s) {
             return Measure(s, ItemSpacing, Children, MeasureChild);
         }

@@ -1,14 +1,10 @@
 namespace DevExpress.Maui.Core.Internal {
-	#region Partials
-	#endregion
 	using System;
 	using System.Threading.Tasks;
 	using Microsoft.Maui;
 	using Microsoft.Maui.Controls;
 	using Microsoft.Maui.Graphics;
 	public class DXCarouselItemPanel : DXLayoutBase {
-		#region InnerTypes
-		#endregion
 		/// <summary>
 		/// A pan must pass half the panel's size along the scroll axis to switch items; a shorter
 		/// pan springs back.
@@ -157,7 +153,7 @@ namespace DevExpress.Maui.Core.Internal {
 				var element = CurrentElements[CurrentElements.Count - 1];
 				var view = (DXScrollView)element.View;
 				UpdateViewBindings(view.Content, null);
-				UnsubscribeEvents((DXScrollView)element.View);
+				UnsubscribeEvents(view);
 				CurrentElements.RemoveElement(false);
 			}
 			Children.Clear();
@@ -175,8 +171,7 @@ namespace DevExpress.Maui.Core.Internal {
 			zoomFactor *= scale;
 			var previousPoint = new Point(offset.X + focus.X, offset.Y + focus.Y);
 			var currentPoint = new Point(previousPoint.X * scale, previousPoint.Y * scale);
-			var result = new Point(currentPoint.X - focus.X, currentPoint.Y - focus.Y);
-			offset = new Point(result.X, result.Y);
+			offset = new Point(currentPoint.X - focus.X, currentPoint.Y - focus.Y);
 			InvalidateMeasure(true);
 		}
 		public void Zoom(double scale) {
@@ -222,11 +217,11 @@ namespace DevExpress.Maui.Core.Internal {
 		}
 		void ArrangeElement(LayoutElement element, Rect containerBounds) {
 			DXScrollView container = (DXScrollView)element.View;
-			IDXScrollView disposeSafety = container;
+			IDXScrollView scrollView = container;
 			// Only the current element keeps the zoom and pan offset; its neighbours show their
 			// content from the origin.
 			var visibleAreaOrigin = ReferenceEquals(element, GetCurrentElement()) ? offset : Point.Zero;
-			element.Arrange(containerBounds, new Rect(visibleAreaOrigin.X, visibleAreaOrigin.Y, Width, Height), new Size(disposeSafety.ViewportWidth, disposeSafety.ViewportHeight));
+			element.Arrange(containerBounds, new Rect(visibleAreaOrigin.X, visibleAreaOrigin.Y, Width, Height), new Size(scrollView.ViewportWidth, scrollView.ViewportHeight));
 			container.ScrollTo(visibleAreaOrigin.X, visibleAreaOrigin.Y);
 		}
 		void OnCurrentItemChanged() {

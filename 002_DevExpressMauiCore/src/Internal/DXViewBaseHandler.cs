@@ -1,6 +1,4 @@
 namespace DevExpress.Maui.Core.Internal {
-	#region Partials
-	#endregion
 	using System;
 	using System.Diagnostics.CodeAnalysis;
 	using System.Linq;

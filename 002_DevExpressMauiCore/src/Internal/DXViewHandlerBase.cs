@@ -1,6 +1,4 @@
 namespace DevExpress.Maui.Core.Internal {
-	#region Partials
-	#endregion
 	using System;
 	using System.Diagnostics.CodeAnalysis;
 	using Microsoft.Maui;
@@ -8,8 +6,6 @@ namespace DevExpress.Maui.Core.Internal {
 	using Platform = global::Android.Views.ViewGroup;
 	using global::Android.Views;
 	public abstract class DXViewHandlerBase<TVirtualView> : ViewHandler<TVirtualView, Platform> where TVirtualView : class, IView {
-		#region InnerTypes
-		#endregion
 		protected abstract void InitOnVirtualViewChanged([NotNull] Platform pView, TVirtualView ov, [NotNull] TVirtualView nv);
 		protected abstract void UnInit([NotNull] Platform pView);
 		protected DXViewHandlerBase(IPropertyMapper mapper, CommandMapper commandMapper = null)

@@ -1,6 +1,4 @@
 namespace DevExpress.Maui.Core.Internal {
-	#region Partials
-	#endregion
 	using System.Diagnostics.CodeAnalysis;
 	using Microsoft.Maui;
 	using Microsoft.Maui.Handlers;
@@ -10,8 +8,6 @@ namespace DevExpress.Maui.Core.Internal {
 	using P = DevExpress.Maui.Core.Android.Internal;
 	using ViewGroup = global::Android.Views.ViewGroup;
 	public class SafeKeyboardAreaViewHandler : DXViewBaseHandler {
-		#region InnerTypes
-		#endregion
 		public new SafeKeyboardAreaView VirtualView => (SafeKeyboardAreaView)base.VirtualView;
 		/// <summary>
 		/// Depends on the platform view being a DXSafeKeyboardAreaView; the cast throws otherwise.
@@ -38,10 +34,9 @@ namespace DevExpress.Maui.Core.Internal {
 		}
 		void UpdateKeyboardHeight() {
 			var safeArea = (P.DXSafeKeyboardAreaView)PlatformView;
-			var target = (double)safeArea.KeyboardHeight;
 			// The native height is in pixels and is converted to device-independent units before
 			// it reaches the virtual view.
-			double keyboardHeight = Context.FromPixels(target);
+			double keyboardHeight = Context.FromPixels((double)safeArea.KeyboardHeight);
 			double horizontalInset = 0;
 			VirtualView.UpdateKeyboardInfoAsync(safeArea.IsKeyboardVisible, keyboardHeight, horizontalInset, true);
 		}

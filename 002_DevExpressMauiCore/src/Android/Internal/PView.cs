@@ -132,8 +132,8 @@ namespace DevExpress.Maui.Core.Android.Internal {
 
             // An Exactly spec wins over the callback result. For AtMost and Unspecified the
             // callback's desired size is used, even if it exceeds the constraint.
-            double width = (int)widthSpecMode == (int)MeasureSpecMode.Exactly ? widthConstraint : measure.Width;
-            double height = (int)heightSpecMode == (int)MeasureSpecMode.Exactly ? heightConstraint : measure.Height;
+            double width = widthSpecMode == MeasureSpecMode.Exactly ? widthConstraint : measure.Width;
+            double height = heightSpecMode == MeasureSpecMode.Exactly ? heightConstraint : measure.Height;
             float widthPixels = Context.ToPixels(width);
             float heightPixels = Context.ToPixels(height);
 
@@ -167,11 +167,11 @@ namespace DevExpress.Maui.Core.Android.Internal {
         }
 
         public override bool DispatchTouchEvent(MotionEvent e) {
-            bool base_ = base.DispatchTouchEvent(e);
+            bool handled = base.DispatchTouchEvent(e);
             bool userInput = MauiTap != null || MauiTapPressed != null || MauiTapReleased != null || MauiLongTap != null || MauiDoubleTap != null || MauiPan != null || MauiSwipe != null;
             // Consuming the event keeps later Move and Up events coming here even when no child
             // handled Down. Without it, pan, swipe and taps would never complete.
-            return base_ || (userInput && userInteractionEnabled);
+            return handled || (userInput && userInteractionEnabled);
         }
 
         public override bool OnTouchEvent(MotionEvent e) {

@@ -5,7 +5,7 @@ using MauiPoint = Microsoft.Maui.Graphics.Point;
 using MauiPlatformExtensions = Microsoft.Maui.Platform;
 
 namespace DevExpress.Maui.Core.Android.Internal {
-    internal static class NativeToMauiExstensions {
+    internal static class NativeToMauiExtensions {
         /// <summary>
         /// The pixel coordinates are converted to device-independent units using the context's
         /// display density.
