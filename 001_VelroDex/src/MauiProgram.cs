@@ -21,8 +21,7 @@ namespace VelroDex
             {
                 // The factory runs each time a dialog is shown, so dialogs attach to whichever
                 // activity is current then, not the one at start-up.
-                var currentActivity = Platform.CurrentActivity;
-                return currentActivity;
+                return Platform.CurrentActivity;
             });
 
             var builder = MauiApp.CreateBuilder();

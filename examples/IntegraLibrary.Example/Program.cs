@@ -1,4 +1,4 @@
-// Runs the IntegraLibrary jobs: advertised-name parsing, remaining time (ECO and STD), device-state
+// Shows what IntegraLibrary does: advertised-name parsing, remaining time (ECO and STD), device-state
 // and firmware decoding, the data log merge and module data over a BLE device.
 // Usage: dotnet run --project examples/IntegraLibrary.Example -- ['advertised name' ...] [--state HEX] [--firmware HEX]
 // (single quotes keep the shell from reading the $ in a name such as '#&$A21.100085ABC12340Friendly Name')

@@ -8,7 +8,7 @@ namespace VelroDex.Converters;
 /// </summary>
 public class ThresholdColorConverter : IValueConverter
 {
-    const int WarningLevel = 15;
+    internal const int WarningLevel = 15;
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -48,10 +48,10 @@ namespace VelroDex.PopupViews
             }
         }
 
-        public CylinderDetailsPopup(IntegraModuleCoreInformation demo, INavigationService navigationService)
+        public CylinderDetailsPopup(IntegraModuleCoreInformation cylinder, INavigationService navigationService)
         {
             InitializeComponent();
-            integraModuleCoreInformation = demo;
+            integraModuleCoreInformation = cylinder;
             _navigationService = navigationService;
             // The popup itself is not the binding context, so XAML reaches ShowFirmware through
             // Source={x:Reference this}; every other binding resolves against the cylinder object.

@@ -1,3 +1,4 @@
+using VelroDex.Converters;
 using VelroDex.il8n;
 using CommunityToolkit.Maui.Views;
 
@@ -41,9 +42,8 @@ public partial class OverviewDetails : Popup
             string Option = extension.TranslateString("InUseString");
             string percent = extension.TranslateString("TextToString");
 
-            // 15 is the warning level; keep it equal here and in LowEmptyString so the ranges
-            // meet.
-            return Option + " (94% " + percent.ToLower() + " " + 15.ToString() + "%)";
+            // Both ranges meet at the warning level that colours a cylinder red.
+            return Option + " (94% " + percent.ToLower() + " " + ThresholdColorConverter.WarningLevel.ToString() + "%)";
         }
     }
     public string LowEmptyString
@@ -53,7 +53,7 @@ public partial class OverviewDetails : Popup
             TranslateExtension extension = new TranslateExtension();
             string Option = extension.TranslateString("LowEmptyString");
 
-            return Option + " (< " + 15.ToString() + "%)";
+            return Option + " (< " + ThresholdColorConverter.WarningLevel.ToString() + "%)";
         }
     }
 

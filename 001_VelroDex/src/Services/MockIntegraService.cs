@@ -67,7 +67,7 @@ public class MockIntegraService : IIntegraService, INotifyPropertyChanged
             return;
 
         var random = new Random();
-        char randomizedGutType = 'A';
+        char randomizedGasType = 'A';
         // Next(0, 3) yields 0 to 2.
         int randomizedConnectionType = random.Next(0, 3);
         // Next(1, 99) yields 1 to 98, padded to three digits, so 7 becomes "007".
@@ -75,30 +75,30 @@ public class MockIntegraService : IIntegraService, INotifyPropertyChanged
         string randomizedManufactureDate = "1.100";
         string randomizedSerialNumber = "ABC1234";
         string randomizedDisplayGasName = "Friendly Name";
-        string mockAdvertisedName = $"#&${randomizedGutType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
+        string mockAdvertisedName = $"#&${randomizedGasType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
         var guid = Guid.NewGuid();
         var settings = App.DB.GetSettings(guid);
         IntegraModuleCoreInformation integra = new(guid, mockAdvertisedName, 99, settings);
 
-        randomizedGutType = 'B';
+        randomizedGasType = 'B';
         randomizedConnectionType = random.Next(0, 3);
         randomizedPressure = random.Next(1, 99).ToString("000");
         // The second and third cylinders share this serial number.
         randomizedSerialNumber = "XYZ7890";
         randomizedDisplayGasName = "Second Friendly Name";
-        string secondMockAdvertisedName = $"#&${randomizedGutType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
+        string secondMockAdvertisedName = $"#&${randomizedGasType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
         var guid2 = Guid.NewGuid();
         var settings2 = App.DB.GetSettings(guid2);
         IntegraModuleCoreInformation secondIntegra = new(guid2, secondMockAdvertisedName, 99, settings2);
 
-        randomizedGutType = 'B';
+        randomizedGasType = 'B';
         //unused randomizedConnectionType
         randomizedPressure = random.Next(1, 99).ToString("000");
         randomizedSerialNumber = "XYZ7890";
         randomizedDisplayGasName = "Another Friendly Name";
         // This name uses the "#&@" prefix and leaves out the connection type and manufacture date
         // fields.
-        string thirdMockAdvertisedName = $"#&@{randomizedGutType}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
+        string thirdMockAdvertisedName = $"#&@{randomizedGasType}{randomizedPressure}{randomizedSerialNumber}0{randomizedDisplayGasName}";
         var guid3 = Guid.NewGuid();
         var settings3 = App.DB.GetSettings(guid3);
         IntegraModuleCoreInformation thirdIntegra = new(guid3, thirdMockAdvertisedName, 99, settings3);
@@ -120,13 +120,13 @@ public class MockIntegraService : IIntegraService, INotifyPropertyChanged
         {
             var gases = IntegraUtils.GasLookup.Select(g => g.Item1);
             // The gas type is drawn from the first item of each IntegraUtils.GasLookup entry.
-            randomizedGutType = gases.ElementAt(random.Next(0, gases.Count()));
+            randomizedGasType = gases.ElementAt(random.Next(0, gases.Count()));
             randomizedConnectionType = random.Next(0, 3);
             randomizedPressure = random.Next(1, 99).ToString("000");
             randomizedManufactureDate = "1.100";
             // Next(1000, 9999) yields four digits, 1000 to 9998.
             randomizedSerialNumber = $"ABC{random.Next(1000, 9999)}";
-            randomizedDisplayGasName = $"#&${randomizedGutType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0";
+            randomizedDisplayGasName = $"#&${randomizedGasType}{randomizedConnectionType}{randomizedManufactureDate}{randomizedPressure}{randomizedSerialNumber}0";
             var guidX = Guid.NewGuid();
             var settingsX = App.DB.GetSettings(guidX);
             IntegraModuleCoreInformation integraX = new(guidX, randomizedDisplayGasName, 99, settingsX);

@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using VelroDex.Converters;
 using VelroDex.Interfaces;
 
 namespace VelroDex.ViewModels;
@@ -34,7 +35,7 @@ public class CylindersOverviewViewModel : NotifyingViewModel
         var cylinders = _integraService.Cylinders;
         Total = cylinders.Count;
         Full = cylinders.Count(c => c.Percentage >= 95);
-        InUse = cylinders.Count(c => c.Percentage >= 15 && c.Percentage < 95);
-        LowEmpty = cylinders.Count(c => c.Percentage < 15);
+        InUse = cylinders.Count(c => c.Percentage >= ThresholdColorConverter.WarningLevel && c.Percentage < 95);
+        LowEmpty = cylinders.Count(c => c.Percentage < ThresholdColorConverter.WarningLevel);
     }
 }
